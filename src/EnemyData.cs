@@ -61,9 +61,7 @@ public class EnemyData
         List<DB_DayRefresh> list = new List<DB_DayRefresh>();
         foreach (DB_DayRefresh refresh in m_DayRefresh.Values)
         {
-            // This reads the field m_Level rather than Level, so it matches nothing until Level
-            // has been read or set at least once.
-            if (refresh.Day == m_Level)
+            if (refresh.Day == Level)
             {
                 list.Add(refresh);
             }

@@ -303,8 +303,11 @@ public class PlaneFly : MonoBehaviour {
         if (m_enemy != null) { 
             this.transform.LookAt(m_enemy.transform.position);
         }
-        // Reads m_enemy without the null check above, so this state depends on the target staying
-        // alive until the burst starts.
+        // A target removed while the plane closes in sends it back to look for another.
+        if (m_enemy == null) {
+            FlyState = PlaneFlyState.PrepareAttack;
+            return;
+        }
         float fDis = Vector3.Distance(transform.position, m_enemy.transform.position);
         // Within 70 units the burst starts; Attacking then only holds altitude while Fire runs on
         // its own timer.

@@ -124,7 +124,7 @@ public class UIPlayWindow : MonoBehaviour {
         mTorpedoLabel.text = m_logic.GetToredoAttackNum().ToString();
         if (m_logic.GetToredoAttackNum() > 0)
         {
-            mTorpedoButton.SetActive(false);
+            mTorpedoButton.SetActive(true);
         }
         else
         {
@@ -175,7 +175,7 @@ public class UIPlayWindow : MonoBehaviour {
         mReload = ChangeUnit(mReload);
         if (m_logic.GetToredoAttackNum() > 0)
         {
-            mTorpedoButton.SetActive(false);
+            mTorpedoButton.SetActive(true);
         }
         else
         {

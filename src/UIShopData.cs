@@ -185,8 +185,8 @@ public class UIShopData
         // The price is for the next level. An index outside 1 to 4 leaves level at 0, so this
         // looks up level 1, and GetShipItemPrice then returns 0 for that index.
         int price = GetShipItemPrice(ship.ShipId, level + 1, index);
-        // A price equal to Money is allowed, leaving 0. A price of 0 always passes.
-        if (price > Money)
+        // A price equal to Money is allowed, leaving 0. A price of 0 (no next-level row) is refused.
+        if (price <= 0 || price > Money)
         {
             return false;
         }

@@ -1,0 +1,26 @@
+// Stand-in for NGUI's UIGrid: Reposition lays the active children out in rows of maxPerLine cells
+// (0: one row), left to right and downwards, keeping each child's z.
+using UnityEngine;
+
+public class UIGrid : MonoBehaviour
+{
+    public float cellWidth = 200f;
+    public float cellHeight = 200f;
+    public int maxPerLine = 0;
+
+    public void Reposition()
+    {
+        int i = 0;
+        foreach (Transform child in transform)
+        {
+            if (!child.gameObject.activeSelf)
+            {
+                continue;
+            }
+            int x = maxPerLine > 0 ? i % maxPerLine : i;
+            int y = maxPerLine > 0 ? i / maxPerLine : 0;
+            child.localPosition = new Vector3(x * cellWidth, -y * cellHeight, child.localPosition.z);
+            i++;
+        }
+    }
+}
