@@ -49,9 +49,17 @@ public class Button : MonoBehaviour
         if (!string.IsNullOrEmpty(then)) Call(then, arg);
     }
 
+    /// <summary>An exception in the handler is logged, as the engine logs one in a script's callback.</summary>
     void Call(string name, GameObject arg)
     {
         MethodInfo m = target.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-        m.Invoke(target, m.GetParameters().Length == 1 ? new object[] { arg ?? gameObject } : null);
+        try
+        {
+            m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 1 ? new object[] { arg ?? gameObject } : null, null);
+        }
+        catch (System.Exception e)
+        {
+            Engine.Log(e.GetType().Name + ": " + e.Message + " (in " + target.GetType().Name + "." + name + ")\n" + e.StackTrace);
+        }
     }
 }

@@ -44,6 +44,19 @@ public static class Program
         int space = line.IndexOf(' ');
         string verb = space < 0 ? line : line.Substring(0, space);
         string rest = space < 0 ? "" : line.Substring(space + 1).Trim();
+        try
+        {
+            return Run(verb, rest);
+        }
+        catch (FormatException)
+        {
+            Console.WriteLine("error: not a number: " + rest);
+            return true;
+        }
+    }
+
+    static bool Run(string verb, string rest)
+    {
         switch (verb)
         {
             case "": case "#": break;
@@ -86,14 +99,7 @@ public static class Program
             Console.WriteLine("error: no button " + method + (path.Length > 0 ? " " + path : "") + " can be pressed");
             return;
         }
-        try
-        {
-            button.Press(arg);
-        }
-        catch (Exception e)
-        {
-            Engine.Log((e.InnerException ?? e).ToString());
-        }
+        button.Press(arg);
         Engine.Frame();
     }
 }

@@ -56,7 +56,7 @@ public static class ScreenText
     public static void Print(TextWriter o)
     {
         List<GameObject> all = Engine.SceneObjects.ToList();
-        shells.Clear();
+        counts.Clear();
         List<string> ui = new List<string>();
         HashSet<Transform> windows = new HashSet<Transform>();
         foreach (GameObject go in all)
@@ -101,13 +101,21 @@ public static class ScreenText
             }
             World(o, go);
         }
-        foreach (KeyValuePair<string, int> kind in shells) o.WriteLine("shells " + kind.Key + ": " + kind.Value);
+        foreach (KeyValuePair<string, int> kind in counts) o.WriteLine(kind.Key + ": " + kind.Value);
+    }
+
+    /// <summary>Planes and shells in the air, counted by name.</summary>
+    static readonly SortedDictionary<string, int> counts = new SortedDictionary<string, int>();
+
+    static void Count(string kind)
+    {
+        int count;
+        counts.TryGetValue(kind, out count);
+        counts[kind] = count + 1;
     }
 
     /// <summary>The battle's view: sky and sea, the player's ship, the enemies, planes, shells and
     /// the hit marker on the walls.</summary>
-    static readonly SortedDictionary<string, int> shells = new SortedDictionary<string, int>();
-
     static void World(TextWriter o, GameObject go)
     {
         if (!go.activeInHierarchy) return;
@@ -146,13 +154,8 @@ public static class ScreenText
                 + (e.mFire2 != null && e.mFire2.activeSelf ? " fire2" : "") + (e.m_fire != null && e.m_fire.activeSelf ? " fire" : "")
                 + (e.GetDeath() ? " sinking" : ""));
         }
-        if (go.GetComponent<EnemyPlane>() != null || go.GetComponent<PlaneFly>() != null) o.WriteLine("plane " + Path(go));
-        if (go.GetComponent<paodan>() != null || go.GetComponent<Followpaodan>() != null)
-        {
-            int count;
-            shells.TryGetValue(go.name, out count);
-            shells[go.name] = count + 1;
-        }
+        if (go.GetComponent<EnemyPlane>() != null || go.GetComponent<PlaneFly>() != null) Count("planes " + go.name);
+        if (go.GetComponent<paodan>() != null || go.GetComponent<Followpaodan>() != null) Count("shells " + go.name);
         DestroyByTime timed = go.GetComponent<DestroyByTime>();
         if (timed != null && timed.enabled) o.WriteLine("effect " + go.name);
         HitPoint wall = go.GetComponent<HitPoint>();
