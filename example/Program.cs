@@ -90,10 +90,10 @@ public static class Program
             arg = GameObject.Find(path);
             if (arg == null) { Console.WriteLine("error: no object " + path); return; }
         }
-        Button[] all = Scenes.Buttons().Where(b => b.method == method).ToArray();
+        // PATH may be the button itself (a level's entry, a stage toggle), else any button of METHOD.
         Button own = arg == null ? null : arg.GetComponent<Button>();
         Button button = own != null && own.method == method ? (own.Pressable ? own : null)
-            : all.FirstOrDefault(b => b.Pressable);
+            : Scenes.Buttons().FirstOrDefault(b => b.method == method && b.Pressable);
         if (button == null)
         {
             Console.WriteLine("error: no button " + method + (path.Length > 0 ? " " + path : "") + " can be pressed");

@@ -182,14 +182,10 @@ public class UIShopWindow : MonoBehaviour
             m_message.text = "Buy the ship first";
             return;
         }
-        if (NextPrice(ship, index) == "MAX")
-        {
-            m_message.text = "Top level";
-            return;
-        }
+        // Refused at the top level, which has no price row, or when the money is short.
         if (!UIShopData.ShipItemLevelUp(ship.ShipId, index))
         {
-            m_message.text = "Not enough money";
+            m_message.text = NextPrice(ship, index) == "MAX" ? "Top level" : "Not enough money";
             return;
         }
         // The new level is in the database; the cache is read again.
