@@ -43,7 +43,8 @@ public static class Scenes
         Skybox skybox = cam.AddComponent<Skybox>();
         move logic = cam.AddComponent<move>();
         Box(cam, 12, 20, 30, false);
-        Body(cam);
+        // Not kinematic: the walls stop the ship.
+        Body(cam).isKinematic = false;
         logic.m_shield = Off(Obj("shield", cam));
         GameObject player = Obj("player", cam);
         LookAtTargety aim = player.AddComponent<LookAtTargety>();

@@ -13,11 +13,11 @@ CREATE TABLE ShipItemLevel (ShipId INTEGER, ItemLevel INTEGER, Armor INTEGER, Sp
 CREATE TABLE DayRefresh (Id INTEGER PRIMARY KEY, Day INTEGER, RefreshTime REAL, RefreshCount INTEGER,
     RefreshRule TEXT, HealthAddition REAL, AttackAddition REAL, PaoNum INTEGER, PaoSpeed REAL, Reload REAL,
     PlaneNum INTEGER);
--- 125 levels in 6 stages (stage = id / 21 + 1): every 10th level has boss 1, each stage's last
--- level boss 2. Finish 0 everywhere: only level 1 opens.
-WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 125)
+-- 120 levels in 6 stages (stage = id / 21 + 1; the level after the last stays in stage 6): every
+-- 10th level has boss 1, each stage's last level boss 2. Finish 0 everywhere: only level 1 opens.
+WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 120)
 INSERT INTO Level SELECT i, i / 21 + 1, i,
-    CASE WHEN (i + 1) % 21 = 0 THEN 2 WHEN i % 10 = 0 THEN 1 ELSE 0 END, 100 + 20 * i, 0 FROM n;
+    CASE WHEN (i + 1) % 21 = 0 OR i = 120 THEN 2 WHEN i % 10 = 0 THEN 1 ELSE 0 END, 100 + 20 * i, 0 FROM n;
 -- Player ships 1-11 (11 a carrier), guide ship 99, enemies 101-104, bosses 105 and 106.
 INSERT INTO Ship (ShipId, ShipName, Price, Armor, Speed, Damage, Missile, Torpedo, Shield, Plane) VALUES
     (1, 'Fletcher', 0, 180, 40, 10, 0, 0, 1, 0),
@@ -47,11 +47,11 @@ INSERT INTO ShipItemLevel SELECT ShipId, l, Armor + 30 * (l - 1), Speed + 4 * (l
     (250 + Price / 20) * (l - 1), (200 + Price / 25) * (l - 1) FROM Ship, n WHERE ShipId < 100 ORDER BY ShipId, l;
 -- Waves: level 1 has one wave of 2 Raiders; later levels 2-4 waves of up to 5 ships, the last wave
 -- of a boss level with its boss. Percentages give whole ship counts (count * percent / 100).
-WITH RECURSIVE d(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM d WHERE i < 125),
+WITH RECURSIVE d(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM d WHERE i < 120),
 w(j) AS (SELECT 1 UNION ALL SELECT j + 1 FROM w WHERE j < 4),
 v AS (SELECT i, j, 101 + (i / 21 + j - 1) % 4 AS a, 101 + (i / 21 + j) % 4 AS b,
     MIN(5, 1 + j + i / 30) AS c, CASE WHEN j < 2 + (i > 40) + (i > 83) THEN 0
-    WHEN (i + 1) % 21 = 0 THEN 106 WHEN i % 10 = 0 THEN 105 ELSE 0 END AS boss
+    WHEN (i + 1) % 21 = 0 OR i = 120 THEN 106 WHEN i % 10 = 0 THEN 105 ELSE 0 END AS boss
     FROM d, w WHERE j <= CASE WHEN i = 1 THEN 1 ELSE 2 + (i > 40) + (i > 83) END)
 INSERT INTO DayRefresh (Day, RefreshTime, RefreshCount, RefreshRule, HealthAddition, AttackAddition, PaoNum,
     PaoSpeed, Reload, PlaneNum)

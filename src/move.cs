@@ -164,15 +164,6 @@ public class move : MonoBehaviour {
         return forward;
     }
 
-    void OnCollisionEnter(Collision collision)
-    {
-        // A wall stops the ship as Unity's physics would: it is put back a few steps.
-        if (collision.gameObject.GetComponent<HitPoint>() != null)
-        {
-            transform.Translate(Heading() * -mSpeed * 10f, Space.World);
-        }
-    }
-
     /// <summary>
     /// One shell from each gun; shells fly level from height 1 along the gun's heading, as the
     /// enemy's do.

@@ -62,7 +62,7 @@ public class StartTests
         var prefs = host.Prefs();
         Assert.Equal("7", prefs["BattleShip"]);
         Assert.Equal("1", prefs["Level2"]);
-        Assert.Equal("1", prefs["Level125"]);
+        Assert.Equal("1", prefs["Level120"]);
         host.Run("key Home");
         prefs = host.Prefs();
         Assert.Equal("1", prefs["BattleShip"]);

@@ -146,6 +146,7 @@ namespace UnityEngine
                 Time.s_inFixedStep = true;
                 try
                 {
+                    KeepBodyPositions();
                     SendToAll("FixedUpdate");
                     PhysicsStep();
                 }

@@ -1,7 +1,8 @@
 // Stand-in for Unity 4's physics messages (part of Engine, not a Unity type): after each FixedUpdate,
 // enabled colliders on active objects whose world boxes overlap, one of them under a Rigidbody and not
 // both under the same one, get OnTriggerEnter/Stay/Exit (either is a trigger) or OnCollisionEnter/Stay/Exit.
-// Nothing is moved. A pair whose collider is destroyed, disabled or deactivated just ends, as in Unity 4.
+// The only movement: a body that isn't kinematic is kept out of solid colliders without a body, put back
+// where it stood before a step that took it toward them (it stays touching them). A pair whose collider is destroyed, disabled or deactivated just ends, as in Unity 4.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -25,6 +26,31 @@ namespace UnityEngine
         }
 
         static Dictionary<long, Contact> s_contacts = new Dictionary<long, Contact>();
+        static Dictionary<Rigidbody, Vector3> s_bodyPositions = new Dictionary<Rigidbody, Vector3>();
+
+        static void KeepBodyPositions()
+        {
+            s_bodyPositions.Clear();
+            foreach (Collider c in s_colliders)
+            {
+                Rigidbody body = c.attachedRigidbody;
+                if (Touchable(c) && (object)body != null && !body.isKinematic)
+                {
+                    s_bodyPositions[body] = body.transform.position;
+                }
+            }
+        }
+
+        /// <summary>Puts the body back when its step went toward the touching point.</summary>
+        static void Block(Rigidbody body, Rigidbody other, Vector3 point)
+        {
+            Vector3 position;
+            if ((object)other == null && (object)body != null && s_bodyPositions.TryGetValue(body, out position)
+                && Vector3.Dot(body.transform.position - position, point - position) > 0)
+            {
+                body.transform.position = position;
+            }
+        }
 
         static bool Touchable(Collider c)
         {
@@ -70,6 +96,11 @@ namespace UnityEngine
                     Vector3 hi = new Vector3(Mathf.Min(p.max.x, q.max.x), Mathf.Min(p.max.y, q.max.y), Mathf.Min(p.max.z, q.max.z));
                     long key = ((long)a.GetInstanceID() << 32) | (uint)b.GetInstanceID();
                     now[key] = new Contact { a = a, b = b, trigger = a.isTrigger || b.isTrigger, point = (lo + hi) * 0.5f };
+                    if (!now[key].trigger)
+                    {
+                        Block(p.body, q.body, now[key].point);
+                        Block(q.body, p.body, now[key].point);
+                    }
                 }
             }
             Dictionary<long, Contact> before = s_contacts;
