@@ -149,4 +149,21 @@ public class BattleTests
         Assert.Matches(@"marker Cube1: alpha=0\.[1-9]", shows[1]);
         Assert.Matches(@"marker Cube1: alpha=-?0\n", shows[2]);
     }
+
+    [Fact]
+    public void GuideShowsItsPanelsOneAfterAnotherOverAWaveThenTheMenu()
+    {
+        Host host = new Host();
+        string[] shows = host.Run("wait 2", "click OpendGuideMenu", "wait 4", "show", "wait 10", "show", "wait 45", "show")
+            .Split("scene ");
+        Assert.StartsWith("guide", shows[1]);
+        // A first run has read no level yet: the guide still gets level 1's wave.
+        Assert.Contains(Top + "Target: Target : 0/2", shows[1]);
+        Assert.Contains("model Trainer", shows[1]);
+        Assert.Contains("UIGuide/Panel1/", shows[1]);
+        Assert.DoesNotContain("UIGuide/Panel2/", shows[1]);
+        Assert.Contains("UIGuide/Panel2/", shows[2]);
+        Assert.DoesNotContain("UIGuide/Panel1/", shows[2]);
+        Assert.StartsWith("Sence_Menu\nwindow UIMenuWindow(Clone)", shows[3]);
+    }
 }

@@ -246,7 +246,7 @@ namespace UnityEngine
                     RequestAwake((MonoBehaviour)c);
                 }
             }
-            foreach (Transform child in go.transform.m_children.ToArray())
+            foreach (Transform child in go.m_transform.m_children.ToArray())
             {
                 AwakeTree(child.m_gameObject);
             }
@@ -448,7 +448,7 @@ namespace UnityEngine
             if (obj is GameObject)
             {
                 GameObject go = (GameObject)obj;
-                go.transform.SetParentRaw(null);
+                go.m_transform.SetParentRaw(null);
                 MarkDestroyed(go);
             }
             else if (obj is Transform)
@@ -477,7 +477,7 @@ namespace UnityEngine
             {
                 c.m_destroyed = true;
             }
-            foreach (Transform child in go.transform.m_children)
+            foreach (Transform child in go.m_transform.m_children)
             {
                 MarkDestroyed(child.m_gameObject);
             }

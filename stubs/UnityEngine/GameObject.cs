@@ -10,7 +10,7 @@ namespace UnityEngine
         internal bool m_active = true;
         internal bool m_asset;
         internal bool m_keep;
-        readonly Transform m_transform;
+        internal readonly Transform m_transform;
 
         public GameObject() : this("New Game Object") { }
 
@@ -26,7 +26,18 @@ namespace UnityEngine
             }
         }
 
-        public Transform transform { get { return m_transform; } }
+        public Transform transform
+        {
+            get
+            {
+                // As in Unity, a destroyed object's transform can't be reached.
+                if (m_destroyed)
+                {
+                    throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
+                }
+                return m_transform;
+            }
+        }
 
         public string tag { get; set; } = "Untagged";
 

@@ -95,4 +95,12 @@ namespace UnityEngine
             return copy;
         }
     }
+
+    /// <summary>Thrown when a script reaches into an object that has been destroyed.</summary>
+    public class MissingReferenceException : System.Exception
+    {
+        public MissingReferenceException(string message) : base(message)
+        {
+        }
+    }
 }

@@ -33,8 +33,8 @@ namespace UnityEngine
             s_bodyPositions.Clear();
             foreach (Collider c in s_colliders)
             {
-                Rigidbody body = c.attachedRigidbody;
-                if (Touchable(c) && (object)body != null && !body.isKinematic)
+                Rigidbody body = Touchable(c) ? c.attachedRigidbody : null;
+                if ((object)body != null && !body.isKinematic)
                 {
                     s_bodyPositions[body] = body.transform.position;
                 }
