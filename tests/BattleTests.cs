@@ -52,6 +52,12 @@ public class BattleTests
         Assert.Equal("3", prefs["Level1"]);
         Assert.Equal("0", prefs["Level2"]);
         Assert.Equal("120", prefs["MyMoney"]);
+        // Won again, the level pays again and leaves the stars of the level after it.
+        host.SetPref("Level2", 2);
+        host.Run(new[] { "key F11" }.Concat(Start(1, "wait 28")).ToArray());
+        prefs = host.Prefs();
+        Assert.Equal("2", prefs["Level2"]);
+        Assert.Equal("240", prefs["MyMoney"]);
     }
 
     [Fact]
@@ -148,6 +154,11 @@ public class BattleTests
             "wait 2", "show")).Split("scene ");
         Assert.Matches(@"marker Cube1: alpha=0\.[1-9]", shows[1]);
         Assert.Matches(@"marker Cube1: alpha=-?0\n", shows[2]);
+        // A missile's hit leaves an explosion that removes itself in time.
+        shows = host.Run(new[] { "key F3" }.Concat(Start(1, "click FireFollow", "wait 4", "show", "wait 4", "show")).ToArray())
+            .Split("scene ");
+        Assert.Contains("effect boom(Clone)", shows[1]);
+        Assert.DoesNotContain("effect boom(Clone)", shows[2]);
     }
 
     [Fact]

@@ -1,8 +1,5 @@
 // Stand-in for the Google Mobile Ads Unity plugin (namespace GoogleMobileAds.Api): only the members
-// that ADManger calls. Each call is logged through UnityEngine.Debug.Log and recorded in
-// InterstitialAd.Calls; no ad is loaded from anywhere or shown.
-using System.Collections.Generic;
-
+// that ADManger calls. Each call is logged through UnityEngine.Debug.Log; no ad is loaded from anywhere or shown.
 namespace GoogleMobileAds.Api
 {
     public class AdRequest
@@ -18,7 +15,6 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd
     {
-        public static List<string> Calls = new List<string>();
         private bool m_loaded;
 
         public InterstitialAd(string adUnitId)
@@ -46,7 +42,6 @@ namespace GoogleMobileAds.Api
 
         private static void Record(string call)
         {
-            Calls.Add(call);
             UnityEngine.Debug.Log("AdMob: " + call);
         }
     }

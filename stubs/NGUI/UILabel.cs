@@ -1,8 +1,7 @@
-// Stand-in for NGUI's UILabel: a widget that only holds its text and alpha.
+// Stand-in for NGUI's UILabel: a widget that only holds its text.
 using UnityEngine;
 
 public class UILabel : MonoBehaviour
 {
     public string text = "";
-    public float alpha = 1f;
 }

@@ -8,7 +8,6 @@ public class UIPanel : MonoBehaviour
 
     public float alpha
     {
-        get { return mAlpha; }
         set { mAlpha = System.Math.Clamp(value, 0f, 1f); }
     }
 }

@@ -7,7 +7,6 @@ public class UIScrollView : MonoBehaviour
     {
         Always,
         OnlyIfNeeded,
-        WhenDragging,
     }
 
     public ShowCondition showScrollBars = ShowCondition.OnlyIfNeeded;

@@ -1,12 +1,8 @@
-// Stand-in for the Umeng analytics SDK's Analytics class: logs and records each call, sends nothing.
-using System.Collections.Generic;
-
+// Stand-in for the Umeng analytics SDK's Analytics class: logs each call, sends nothing.
 namespace Umeng
 {
     public class Analytics
     {
-        public static List<string> Calls = new List<string>();
-
         public static void StartWithAppKeyAndChannelId(string appKey, string channelId)
         {
             Record("StartWithAppKeyAndChannelId " + appKey + " " + channelId);
@@ -19,7 +15,6 @@ namespace Umeng
 
         static void Record(string call)
         {
-            Calls.Add(call);
             UnityEngine.Debug.Log("Umeng.Analytics." + call);
         }
     }

@@ -10,7 +10,7 @@ namespace UnityEngine
     {
         readonly string m_className;
 
-        public AndroidJavaObject(string className, params object[] args) { m_className = className; }
+        public AndroidJavaObject(string className) { m_className = className; }
 
         public void Call(string methodName, params object[] args)
         {

@@ -7,13 +7,8 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
         WindowsEditor = 7,
-        IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13,
     }
 
     public static class Application
@@ -46,13 +41,10 @@ namespace UnityEngine
         internal static bool s_inFixedStep;
         static float s_timeScale = 1f;
 
-        /// <summary>Game time of this frame (of this fixed step inside FixedUpdate).</summary>
-        public static float time { get { return (float)(s_inFixedStep ? s_fixedTime : s_time); } }
-
         /// <summary>Scaled frame time (fixedDeltaTime inside FixedUpdate).</summary>
         public static float deltaTime { get { return s_inFixedStep ? fixedDeltaTime : s_deltaTime; } }
 
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime { get; } = 0.02f;
         public static float fixedTime { get { return (float)s_fixedTime; } }
 
         /// <summary>Real time: 0.02 s a frame, whatever the time scale.</summary>
@@ -66,7 +58,6 @@ namespace UnityEngine
             s_deltaTime = 0.02f;
             s_inFixedStep = false;
             s_timeScale = 1f;
-            fixedDeltaTime = 0.02f;
         }
     }
 
@@ -75,14 +66,12 @@ namespace UnityEngine
         internal static int s_level = 5;
 
         public static void SetQualityLevel(int index) { s_level = Mathf.Clamp(index, 0, 5); }
-        public static int GetQualityLevel() { return s_level; }
     }
 
     /// <summary>Prints through Engine.Log.</summary>
     public static class Debug
     {
         public static void Log(object message) { Engine.Write(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Engine.Write("Warning: " + message); }
         public static void LogError(object message) { Engine.Write("Error: " + message); }
     }
 
@@ -104,8 +93,6 @@ namespace UnityEngine
             Object asset;
             return s_assets.TryGetValue(path, out asset) && asset != null ? asset : null;
         }
-
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -11,15 +11,12 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume = 1f;
-        public bool mute;
         bool m_playing;
 
-        /// <summary>Playing from Play (with a clip, enabled, active) until Stop; no clip ever ends by itself.</summary>
+        /// <summary>Set by Play (with a clip, enabled, active); no clip ever ends by itself.</summary>
         public bool isPlaying { get { return m_playing; } }
 
         public void Play() { m_playing = clip != null && m_enabled && gameObject.activeInHierarchy; }
-        public void Stop() { m_playing = false; }
-        public void PlayOneShot(AudioClip clip) { }
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Collider, BoxCollider, MeshCollider, Rigidbody, Collision and ContactPoint
+// Stand-in for UnityEngine's Collider, BoxCollider, Rigidbody, Collision and ContactPoint
 // (Unity 4): boxes that Engine's plain overlap test turns into trigger and collision messages.
 using System;
 
@@ -67,11 +67,6 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Taken as a unit box scaled by its transform.</summary>
-    public class MeshCollider : Collider
-    {
-    }
-
     /// <summary>Only marks its object as a physics body; nothing is simulated.</summary>
     public class Rigidbody : Component
     {
@@ -99,6 +94,5 @@ namespace UnityEngine
 
         /// <summary>As Unity: the other body's object when it has a Rigidbody, else the other collider's object.</summary>
         public GameObject gameObject { get { return (object)rigidbody != null ? rigidbody.gameObject : collider.gameObject; } }
-        public Transform transform { get { return gameObject.transform; } }
     }
 }

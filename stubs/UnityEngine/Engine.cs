@@ -379,16 +379,11 @@ namespace UnityEngine
         {
             foreach (Invocation i in s_invokes)
             {
-                if (ReferenceEquals(i.target, b) && (method == null || i.method == method))
+                if (ReferenceEquals(i.target, b) && i.method == method)
                 {
                     i.dead = true;
                 }
             }
-        }
-
-        internal static bool IsInvoking(MonoBehaviour b, string method)
-        {
-            return s_invokes.Any(i => !i.dead && ReferenceEquals(i.target, b) && (method == null || i.method == method));
         }
 
         /// <summary>

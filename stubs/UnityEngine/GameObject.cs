@@ -103,18 +103,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in m_components)
-            {
-                if (type.IsInstanceOfType(c))
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
         /// <summary>Depth first through this object and its children, active objects only.</summary>
         public T GetComponentInChildren<T>()
         {
@@ -154,7 +142,6 @@ namespace UnityEngine
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
-        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
         /// <summary>
         /// An active scene object: a plain name matches any such object, "a/b/c" goes down from a root object named a.

@@ -6,29 +6,19 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
-        Escape = 27,
-        Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
+        O = 111,
+        Home = 278,
         F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
     }
 
     public static class Input
     {
         static HashSet<KeyCode> s_down = new HashSet<KeyCode>();
-        static HashSet<KeyCode> s_last = new HashSet<KeyCode>();
         static HashSet<KeyCode> s_pending = new HashSet<KeyCode>();
         static Vector3 s_mouse = new Vector3(640f, 360f, 0f);
 
         public static bool GetKey(KeyCode key) { return s_down.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return s_last.Contains(key) && !s_down.Contains(key); }
         public static Vector3 mousePosition { get { return s_mouse; } }
 
         internal static void Press(KeyCode key) { s_pending.Add(key); }
@@ -37,8 +27,7 @@ namespace UnityEngine
         /// <summary>Keys pressed since the last frame go down for this one.</summary>
         internal static void NextFrame()
         {
-            HashSet<KeyCode> old = s_last;
-            s_last = s_down;
+            HashSet<KeyCode> old = s_down;
             s_down = s_pending;
             s_pending = old;
             s_pending.Clear();
@@ -47,7 +36,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             s_down.Clear();
-            s_last.Clear();
             s_pending.Clear();
             s_mouse = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
         }

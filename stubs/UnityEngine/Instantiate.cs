@@ -5,7 +5,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -14,7 +13,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<Type, FieldInfo[]> s_fields = new Dictionary<Type, FieldInfo[]>();
 
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original)
         {
             if (original == null)
             {
@@ -38,8 +37,8 @@ namespace UnityEngine
             {
                 GameObject root = CopyTree(source, null, map, copied);
                 root.name = source.name + "(Clone)";
-                root.transform.m_pos = position ?? source.transform.position;
-                root.transform.m_rot = rotation ?? source.transform.rotation;
+                root.transform.m_pos = source.transform.position;
+                root.transform.m_rot = source.transform.rotation;
                 foreach (Component c in copied)
                 {
                     CopyFields(c, (Component)map[c], map);

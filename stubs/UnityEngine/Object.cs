@@ -1,7 +1,5 @@
 // Stand-in for UnityEngine's Object (Unity 4): name, instance id, Destroy / DestroyImmediate /
 // DontDestroyOnLoad / Instantiate, and Unity's null test (a destroyed object equals null and is false).
-using System;
-
 namespace UnityEngine
 {
     public class Object
@@ -42,8 +40,6 @@ namespace UnityEngine
 
         public override int GetHashCode() { return m_id; }
 
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-
         /// <summary>Removes the object at the end of the frame (a GameObject with its children and components).</summary>
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
@@ -79,12 +75,7 @@ namespace UnityEngine
         }
 
         /// <summary>Copies a GameObject tree (or the tree of a component, returning the copied component), or an asset.</summary>
-        public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Engine.Clone(original, position, rotation);
-        }
+        public static Object Instantiate(Object original) { return Engine.Clone(original); }
 
         /// <summary>A shallow copy with a new id, for assets that are not GameObjects.</summary>
         internal Object CopyAsset()

@@ -20,16 +20,9 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue) { object v; return s_values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
         public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue) { object v; return s_values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
-        public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue) { object v; return s_values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 
         public static void SetInt(string key, int value) { s_values[key] = value; Save(); }
         public static void SetFloat(string key, float value) { s_values[key] = value; Save(); }
-        public static void SetString(string key, string value) { s_values[key] = value; Save(); }
-
-        public static bool HasKey(string key) { return s_values.ContainsKey(key); }
-        public static void DeleteKey(string key) { s_values.Remove(key); Save(); }
-        public static void DeleteAll() { s_values.Clear(); Save(); }
 
         public static void Save()
         {

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine's Quaternion (Unity 4): rotations with Unity's conventions (left-handed,
 // degrees, Euler order Z then X then Y: Euler(x, y, z) = Y * X * Z, read back in 0..360).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -82,7 +81,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
             }
-            set { this = Euler(value); }
         }
 
         static float Wrap(double radians)
@@ -161,11 +159,6 @@ namespace UnityEngine
             return Normalize(new Quaternion(
                 a.x + (sign * b.x - a.x) * t, a.y + (sign * b.y - a.y) * t,
                 a.z + (sign * b.z - a.z) * t, a.w + (sign * b.w - a.w) * t));
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
         }
     }
 }

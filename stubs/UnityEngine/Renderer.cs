@@ -42,8 +42,6 @@ namespace UnityEngine
             m_colors = new Dictionary<string, Color>(source.m_colors);
         }
 
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-
         /// <summary>White for a colour never set.</summary>
         public Color GetColor(string propertyName)
         {

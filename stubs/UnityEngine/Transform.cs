@@ -20,7 +20,6 @@ namespace UnityEngine
         internal readonly List<Transform> m_children = new List<Transform>();
 
         public Vector3 localPosition { get { return m_pos; } set { m_pos = value; } }
-        public Quaternion localRotation { get { return m_rot; } set { m_rot = value; } }
         public Vector3 localScale { get { return m_scale; } set { m_scale = value; } }
         public Vector3 localEulerAngles { get { return m_rot.eulerAngles; } set { m_rot = Quaternion.Euler(value); } }
 
@@ -60,8 +59,6 @@ namespace UnityEngine
         }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -133,22 +130,6 @@ namespace UnityEngine
             }
         }
 
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while ((object)t.m_parent != null)
-                {
-                    t = t.m_parent;
-                }
-                return t;
-            }
-        }
-
-        public int childCount { get { return m_children.Count; } }
-        public Transform GetChild(int index) { return m_children[index]; }
-
         /// <summary>A descendant by relative path "a/b", inactive ones included; null when missing.</summary>
         public Transform Find(string name)
         {
@@ -201,11 +182,6 @@ namespace UnityEngine
         }
 
         public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self); }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-        }
 
         public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
 
