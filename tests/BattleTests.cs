@@ -69,7 +69,7 @@ public class BattleTests
         Assert.Contains("window UIFailWindow(Clone)", shows[1]);
         Assert.Contains("UIFailWindow(Clone)/Money: 50", shows[1]);
         Assert.Contains("UIFailWindow(Clone)/Kill: 0", shows[1]);
-        Assert.Contains("player: health=0/180", shows[1].Replace("health=-", "health=0").Replace("health=0", "health=0"));
+        Assert.Matches("player: health=-?0/180", shows[1]);
         Assert.StartsWith("Sence_Menu", shows[2]);
         Assert.Equal("50", host.Prefs()["MyMoney"]);
     }
@@ -140,7 +140,7 @@ public class BattleTests
         Host host = new Host();
         string[] shows = host.Run(new[] { "key F12" }.Concat(Start(10, "show", "click ChangeSky", "click ChangeSea",
             "wait 20", "show")).ToArray()).Split("scene ");
-        Assert.Contains("gui: 49", shows[1].Replace("gui: 50", "gui: 49"));
+        Assert.Matches("gui: (49|50)\n", shows[1]);
         Assert.Contains("guns: L1=275 R1=85 L2=265 R2=95", shows[1]);
         Assert.Contains("sky: Night Sky", shows[1]);
         Assert.Contains("sky: Day Sky", shows[2]);
