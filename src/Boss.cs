@@ -43,6 +43,12 @@ public class Boss : MonoBehaviour {
         } 
     }
 
+    void OnDestroy()
+    {
+        // The label goes with the ship that carries this script.
+        Destroy(mTexObj);
+    }
+
     void Check()
     {
         Vector3 mPlayer = Camera.main.WorldToViewportPoint(transform.position);

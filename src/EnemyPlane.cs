@@ -347,6 +347,7 @@ public class EnemyPlane : MonoBehaviour
                 }
                 mListObj.Add(hit.gameObject);
                 bIsDeath = true;
+                CancelInvoke("Fire");
                 NewEnemy.m_EnemyPlaneList.Remove(gameObject);
                 Destroy(hit.gameObject);
                 GameObject obj = AssetManager.Instantiate("Prefab/Player/big Explosion", transform);

@@ -104,6 +104,11 @@ public class Followpaodan : MonoBehaviour {
 
     private void LookAtEnemy()
     {
+        // A target destroyed on the way sends the missile looking for another.
+        if (m_enemy == null)
+        {
+            bFindEmenyComplete = false;
+        }
         if (!bFindEmenyComplete)
         {
             FindEnemy();

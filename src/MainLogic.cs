@@ -152,7 +152,7 @@ public class MainLogic : MonoBehaviour
 	/// <summary>
 	/// Splits and consumes the label text. Each ';' is taken to be followed by one separator
 	/// character, which is dropped. Example: "A; B; C" gives "A", "B", then "C" once no ';'
-	/// remains. Text with no ';' adds nothing.
+	/// remains; a ';' at the very end leaves an empty rest. Text with no ';' adds nothing.
 	/// </summary>
 	void FormatSqlString()
 	{
@@ -161,7 +161,7 @@ public class MainLogic : MonoBehaviour
 			int idx = m_sqllabel.text.IndexOf(";");
 			string sql = m_sqllabel.text.Substring(0,idx);
 			m_sqllist.Add(sql);
-			m_sqllabel.text = m_sqllabel.text.Substring(idx+2,m_sqllabel.text.Length-idx-2);
+			m_sqllabel.text = m_sqllabel.text.Substring(Mathf.Min(idx+2,m_sqllabel.text.Length));
 			if(m_sqllabel.text.IndexOf(";")<=0)
 			{
 				m_sqllist.Add(m_sqllabel.text);

@@ -223,11 +223,15 @@ public class NewEnemy : MonoBehaviour
     private void RefreshEnemy(int count, Dictionary<int, EnemyGroup> _group, float HealthAddition, float AttackAddition, int _paoNum, float _paoSpeed, float _reload, int _planeNum)
     {
         InitPositionList();
+        int spawned = 0;
+        float odd = 0;
         foreach (int index in _group.Keys)
         {
-            // EnemyOdd is a percentage of the wave count. 10 ships at 30 gives 3. Because i is
-            // compared against the float, 2.5 rounds up to 3 ships.
-            float ecount = (float)count * (float)_group[index].EnemyOdd * 0.01f;
+            // EnemyOdd is a percentage of the wave count. 10 ships at 30 gives 3. The percentages are
+            // rounded as a running total, so three groups of 33, 33 and 34 of 10 ships give 3, 4 and 3.
+            odd += _group[index].EnemyOdd;
+            int ecount = Mathf.RoundToInt((float)count * odd * 0.01f) - spawned;
+            spawned += ecount;
             for (int i = 0; i < ecount; i++)
             {
                 int rand = RandomPosition();
@@ -281,9 +285,9 @@ public class NewEnemy : MonoBehaviour
     {
         int count = 0;
         Dictionary<int, EnemyGroup> list = new Dictionary<int, EnemyGroup>();
-        // The rule is a comma list of id,percent pairs, for example "3,40,5,60". A tail shorter
-        // than 4 characters is ignored.
-        while (group.Length >= 4)
+        // The rule is a comma list of id,percent pairs, for example "3,40,5,60". The shortest pair,
+        // such as "5,5", has 3 characters.
+        while (group.Length >= 3)
         {
             count++;
             int mark = group.IndexOf(",");

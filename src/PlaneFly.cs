@@ -156,9 +156,8 @@ public class PlaneFly : MonoBehaviour {
                 }
             }
             else {
-                // Checked before the timer grows, so it is re-armed on every tick once past one
-                // second; each call resets the pending Invoke target.
-                if (fRunTimeNow > 1)
+                // Armed once, on the tick the timer passes one second.
+                if (fRunTimeNow <= 1 && fRunTimeNow + Time.deltaTime > 1)
                     SetState(PlaneFlyState.PrepareAttack, 2);
                 fRunTimeNow += Time.deltaTime;
                 bUpRotationTime -= Time.deltaTime;

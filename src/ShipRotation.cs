@@ -82,9 +82,12 @@ public class ShipRotation : MonoBehaviour {
             m_BeRZ = true;
         }
 
-        transform.position += new Vector3(0, m_PY * m_Speed,0);
         // A zero amplitude would make the direction flip every tick and leave a small drift, so
         // that axis is held at zero.
+        if (m_ChangePY == 0)
+        {
+            m_PY = 0;
+        }
         if (m_ChangeRX == 0)
         {
             m_RX = 0;
@@ -93,6 +96,7 @@ public class ShipRotation : MonoBehaviour {
         {
             m_RZ = 0;
         }
+        transform.position += new Vector3(0, m_PY * m_Speed,0);
         // Angles also accumulate the ramping rate, giving a smooth back-and-forth roll rather than
         // a fixed tilt.
         transform.localEulerAngles += new Vector3(m_RX * m_Speed, 0, m_RZ * m_Speed);

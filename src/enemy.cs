@@ -161,6 +161,7 @@ public class enemy : MonoBehaviour {
 	public void Fire () {
         mCurrentPaoIndex = 0;
         InvokeRepeating("FireEx",0.02f,0.2f);
+        CancelInvoke("CloseFireEffect");
         InvokeRepeating("CloseFireEffect", 0.2f, 0.2f);
         mAvailablePaoCount = mPaoCount;
     }
@@ -233,13 +234,12 @@ public class enemy : MonoBehaviour {
     }
 
     /// <summary>
-    /// Retries until the index differs from the previous one. With only one waypoint whose index
-    /// matches, this recursion never ends.
+    /// Retries until the index differs from the previous one; a single waypoint is taken again.
     /// </summary>
     void ChangeTarget()
     {
         int index = Random.Range(0, m_targetList.Count);
-        if (m_oldindex == index)
+        if (m_oldindex == index && m_targetList.Count > 1)
         {
             ChangeTarget();
             return;
@@ -285,9 +285,12 @@ public class enemy : MonoBehaviour {
             move.m_EnemyList.Remove(gameObject);
             CancelInvoke("CheckDistance");
             CancelInvoke("Fire");
+            CancelInvoke("FireEx");
+            CancelInvoke("RefreshPlayerPlane");
             CancelInvoke("StartLerp");
             m_fire.SetActive(true);
 			GameObject boom = AssetManager.Instantiate("Prefab/Player/big Explosion",transform);
+			m_boomb = boom;
 			boom.transform.position = this.transform.position;
 			boom.SetActive(true);
 			Invoke("HideBoom",5f);
@@ -420,7 +423,11 @@ public class enemy : MonoBehaviour {
             if (mListPaoHuoClose[0] == -1)
             {
                 mListPaoHuoClose.RemoveAt(0);
-                CancelInvoke("CloseFireEffect");
+                // A volley fired before the last one was closed keeps the routine running.
+                if (mListPaoHuoClose.Count == 0)
+                {
+                    CancelInvoke("CloseFireEffect");
+                }
             }
             else
             {
@@ -506,11 +513,11 @@ public class enemy : MonoBehaviour {
 
     /// <summary>
     /// Turns 0.5% of the way toward the target each call. It is paused while steering off scene
-    /// geometry.
+    /// geometry, and stops once the ship sinks.
     /// </summary>
     void StartLerp()
     {
-        if (m_NavHit)
+        if (m_NavHit || mDeath)
         {
             return;
         }
@@ -572,6 +579,6 @@ public class enemy : MonoBehaviour {
 	
 	void HideBoom()
 	{
-		m_boom.SetActive(false);
+		m_boomb.SetActive(false);
 	}
 }

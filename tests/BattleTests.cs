@@ -171,6 +171,7 @@ public class BattleTests
         // A first run has read no level yet: the guide still gets level 1's wave.
         Assert.Contains(Top + "Target: Target : 0/2", shows[1]);
         Assert.Contains("model Trainer", shows[1]);
+        Assert.Contains("button Torpedo:", shows[1]);
         Assert.Contains("UIGuide/Panel1/", shows[1]);
         Assert.DoesNotContain("UIGuide/Panel2/", shows[1]);
         Assert.Contains("UIGuide/Panel2/", shows[2]);

@@ -1,6 +1,6 @@
 // Stand-in for Unity 4's player loop, driven by the host (not a Unity type): scenes and assets, the
 // frame (Start, FixedUpdate and physics, Update, Invoke, OnGUI, end-of-frame Destroy and LoadLevel),
-// Awake when a behaviour becomes active, input, and logging. Script messages are found by name.
+// Awake when a behaviour becomes active, OnDestroy when it goes, input, and logging. Script messages are found by name.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -465,12 +465,17 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Marks the tree destroyed; its awoken behaviours get OnDestroy.</summary>
         static void MarkDestroyed(GameObject go)
         {
             go.m_destroyed = true;
-            foreach (Component c in go.m_components)
+            foreach (Component c in go.m_components.ToArray())
             {
                 c.m_destroyed = true;
+                if (c is MonoBehaviour && ((MonoBehaviour)c).m_awoken)
+                {
+                    Call((MonoBehaviour)c, "OnDestroy", null);
+                }
             }
             foreach (Transform child in go.m_transform.m_children)
             {
