@@ -98,9 +98,10 @@ public class InProcessTests
         Engine.Run(5);
         Assert.InRange(model.localPosition.y, y - 0.001f, y + 0.001f);
         GameObject boss = NewEnemy.m_EnemyList.Single(ship => ship.GetComponentInChildren<Boss>() != null);
-        Assert.Single(Engine.SceneObjects, go => go.GetComponent<GUIText>() != null && go.GetComponent<GUIText>().text == "Boss");
+        System.Predicate<GameObject> label = go => go.GetComponent<GUIText>() != null && go.GetComponent<GUIText>().text == "Boss";
+        Assert.Single(Engine.SceneObjects, label);
         Object.DestroyImmediate(boss);
         Engine.Frame();
-        Assert.DoesNotContain(Engine.SceneObjects, go => go.GetComponent<GUIText>() != null && go.GetComponent<GUIText>().text == "Boss");
+        Assert.DoesNotContain(Engine.SceneObjects, label);
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for Unity 4's player loop, driven by the host (not a Unity type): scenes and assets, the
 // frame (Start, FixedUpdate and physics, Update, Invoke, OnGUI, end-of-frame Destroy and LoadLevel),
-// Awake when a behaviour becomes active, OnDestroy when it goes, input, and logging. Script messages are found by name.
+// Awake when a behaviour becomes active, OnDestroy when it goes, input, and logging. Script messages
+// are found by name.
 using System;
 using System.Collections.Generic;
 using System.IO;
